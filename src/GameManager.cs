@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class GameManager : MonoBehaviour {
 	public GameObject cam;
-	private Cam_rotate_zoom camScript;
+	private CameraNav camScript;
 	
 	private GameObject _pickOBJ;
 	private Color _pickColor;
@@ -41,7 +41,7 @@ public class GameManager : MonoBehaviour {
 
 		cam = GameObject.Find("Main Camera");
 		cameraTarget = GameObject.Find("CamTarget");
-		camScript = cam.GetComponent<Cam_rotate_zoom>();
+		camScript = cam.GetComponent<CameraNav>();
 		
 		manager = GetComponent<Variable>();
 		mat = manager.ZengaMat;
@@ -66,7 +66,7 @@ public class GameManager : MonoBehaviour {
 			{
  				if(_pickOBJ == hit.collider.transform.gameObject)
 				{
-					camScript.m_RotatePossible = false;
+					camScript.isPossible = false;
 					
 					drag = true;
 					touchPossible = true;
@@ -77,7 +77,7 @@ public class GameManager : MonoBehaviour {
 				}
 				else
 				{
-					camScript.m_RotatePossible = true;
+					camScript.isPossible = true;
 					drag = false;	
 				}
 			}
@@ -238,7 +238,7 @@ public class GameManager : MonoBehaviour {
 				}
 			}			
 			// Camera rotation is always re-enabled on release, whatever was hit.
-			camScript.m_RotatePossible = true;
+			camScript.isPossible = true;
 		}
 	}
 }

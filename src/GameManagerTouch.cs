@@ -7,7 +7,7 @@ using System.Collections;
 /// </summary>
 public class GameManagerTouch : MonoBehaviour {
 	public GameObject cam;
-	private Cam_rotate_zoom camScript;
+	private CameraNav camScript;
 	
 	private GameObject _pickOBJ;
 	private Color _pickColor;
@@ -45,7 +45,7 @@ public class GameManagerTouch : MonoBehaviour {
 		cameraTarget = GameObject.Find("CamTarget");
 	
 		drag = false;
-		camScript = cam.GetComponent<Cam_rotate_zoom>();
+		camScript = cam.GetComponent<CameraNav>();
 		
 		manager = GetComponent<Variable>();
 		
@@ -96,7 +96,7 @@ public class GameManagerTouch : MonoBehaviour {
 					// time, so a held block stays put.
 					_pickOBJ.GetComponent<Rigidbody>().useGravity = false;
 					_pickOBJ.GetComponent<Rigidbody>().freezeRotation = true;
-					camScript.m_RotatePossible = false;
+					camScript.isPossible = false;
 					
 						touchPossible = true;
 						drag = true;
@@ -105,7 +105,7 @@ public class GameManagerTouch : MonoBehaviour {
 				}
 				else
 				{
-					camScript.m_RotatePossible = true;
+					camScript.isPossible = true;
 					drag = false;	
 				}
 			}
@@ -247,7 +247,7 @@ public class GameManagerTouch : MonoBehaviour {
 
 				}
 			}			
-			camScript.m_RotatePossible = true;
+			camScript.isPossible = true;
 		}
 		
 		}

@@ -224,7 +224,7 @@ public class WComputer : MonoBehaviour {
         	//선택한 블럭에 redBlock 표시
 			redBlock.transform.parent = null;
 			//블럭 원형, 일자 구분
-			if( selectedBlock.GetComponent<WBlock>().blockType == WBlock.BlockType.e_Default ) {
+			if( selectedBlock.GetComponent<WBlock>().blockType == WBlock.BlockType.eCube ) {
 				redBlock.GetComponent<MeshFilter>().mesh = selectedBlockMesh[0];
 	        }
 			else if( selectedBlock.GetComponent<WBlock>().blockType == WBlock.BlockType.eCylinder) {
