@@ -146,7 +146,7 @@ namespace UnityEngine
             foreach (var a in asyncLoads.ToList())
             {
                 a.op.progress = Math.Min(0.9f, 0.3f * (frame - a.frame));
-                if (frame - a.frame < 4) continue;
+                if (frame - a.frame < 5) continue;
                 asyncLoads.Clear();
                 Load(a.scene);
                 a.op.progress = 1;

@@ -125,6 +125,12 @@ namespace UnityEngine
             }
         }
 
+        public void SetParent(Transform p, bool worldPositionStays)
+        {
+            if (worldPositionStays) parent = p;
+            else Attach(p);
+        }
+
         public Vector3 lossyScale => parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale);
 
         public Vector3 position

@@ -1,0 +1,198 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>The program's jobs J1-J11, played through the host's scenes.</summary>
+public class ProgramTests : Play
+{
+    /// <summary>Picks a block of the top floors and drags it off the tower, sideways and down, so it falls.</summary>
+    static void DragOut(string block, int dx = 160) => Do("mouse " + block, "wait 1", "drag " + block + " " + dx + " -130");
+
+    [Fact]
+    public void J1_Lobby_mode_theme_sound_and_quit()
+    {
+        Start("Robby");
+        Do("click Btn_1Pvs2P");
+        Assert.Equal(WState.EPlayMode.e1Pvs2P, WState.playMode);
+        Assert.True(Obj("Btn_1Pvs2P_Toggle").activeSelf);
+        Assert.False(Obj("Btn_1PvsCom_Toggle").activeSelf);
+        Assert.Equal(new Color(1, 0.8f, 0.2f), Get<Image>("Btn_1Pvs2P").color);
+
+        Do("click Btn_Next", "click Btn_Next", "click Btn_Next", "click Btn_Next");
+        Assert.Equal(2, PlayerPrefs.GetInt("CurThema"));
+        Assert.True(Obj("Thema2").activeSelf && !Obj("Thema1").activeSelf && !Obj("Thema3").activeSelf);
+
+        Do("click Btn_Sound");
+        Assert.Equal("Off", PlayerPrefs.GetString("Sound"));
+        Open("Robby");
+        Assert.Equal("Sound Off", Text("SoundText"));
+        Assert.False(WState.Instance.SoundOn);
+        Assert.True(Obj("Thema2").activeSelf);
+
+        PlayerPrefs.SetInt("GameCnt", 3);
+        Do("key Escape");
+        Assert.True(Engine.quit);
+        Assert.Equal(0, PlayerPrefs.GetInt("GameCnt"));
+    }
+
+    [Fact]
+    public void J2_Block_setup_restores_the_saved_type()
+    {
+        Start("CreateBlock2");
+        Assert.Equal("Basic", Text("ZengaType"));
+        Assert.Equal("10", Text("ZengaNum"));
+        Assert.Equal(0, PlayerPrefs.GetInt("JengaMat"));
+        Assert.Same(ProgramScenes.Types[0], WState.Instance.JengaMat);
+    }
+
+    [Fact]
+    public void J3_Loading_counts_up_then_opens_Game()
+    {
+        Start("Loading");
+        var shown = Watch(() => Engine.scene == "Loading" ? Text("LoadingText") : "Game", 0.2f);
+        Assert.Equal(new[] { "Loading...0%", "Loading...30%", "Loading...60%", "Loading...90%", "Game" }, shown);
+        Assert.NotNull(Obj("JengaBlockSet_0(Clone)"));
+    }
+
+    [Fact]
+    public void J4_Two_players_pass_the_turn_and_two_falls_lose_it()
+    {
+        Start("Robby");
+        Do("click Btn_1Pvs2P");
+        Open("Game");
+        DragOut("JengaBlock28");
+        Assert.Equal("Drag", Text("Panel_1P_Message"));
+        Do("wait 8");
+        Assert.Null(Obj("JengaBlock28"));
+        Assert.Equal(WState.PlayerAutority.eShot_2p, WState.playerAutority);
+        Assert.Equal("Select", Text("Panel_2P_Message"));
+        Assert.Equal(new Vector2(0, 120), ((RectTransform)Obj("Panel_1P").transform).anchoredPosition);
+
+        DragOut("JengaBlock29");
+        Do("wait 7");
+        Assert.Equal(WState.PlayerAutority.eShot_1p, WState.playerAutority);
+        DragOut("JengaBlock30");
+        DragOut("JengaBlock27", -160);
+        Do("wait 8");
+        Assert.Equal("Winner : Player2", Text("WinnerText"));
+    }
+
+    [Theory]
+    [InlineData("Btn_1Pvs2P", "TimeOver! You lose")]
+    [InlineData("Btn_1PvsCom", "TimeOver! Com Win")]
+    public void Time_over_after_40_seconds_loses_the_turn_holder(string mode, string text)
+    {
+        Start("Robby");
+        Do("click " + mode);
+        Open("Game");
+        Do("wait 39");
+        Assert.Equal("", Text("WinnerText"));
+        Assert.Equal("1", Text("Panel_1P_Timer"));
+        Do("wait 1.1");
+        Assert.Equal(text, Text("WinnerText"));
+    }
+
+    [Fact]
+    public void J5_The_computer_searches_selects_pushes_and_hands_the_turn_back()
+    {
+        Start("Robby");
+        Do("click Btn_1PvsCom");
+        Open("Game");
+        DragOut("JengaBlock28");
+        var said = Watch(() => Text("Panel_Com_Message"), 18);
+        Assert.Equal(new[] { "Wait", "Search", "Select", "Push", "Wait" }, said);
+        Assert.Equal(WState.PlayerAutority.eShot_1p, WState.playerAutority);
+        Assert.Equal("Select", Text("Panel_1P_Message"));
+        Assert.Equal(28, Obj("JengaBlockSet_0(Clone)").transform.childCount);
+        var com = Get<WComputer>("Computer");
+        Assert.Same(com.selectedBlockMesh[0], Get<MeshFilter>("RedBlock").mesh);
+    }
+
+    [Fact]
+    public void The_computer_picks_a_block_of_a_middle_floor()
+    {
+        Start("Robby");
+        Do("click Btn_1PvsCom");
+        Open("Game");
+        DragOut("JengaBlock28");
+        Do("wait 8.5");
+        Assert.Equal("Select", Text("Panel_Com_Message"));
+        int floor = Obj("RedBlock").transform.parent.GetComponent<WBlock>().floor;
+        Assert.InRange(floor, 2, 9);
+    }
+
+    [Fact]
+    public void J6_Free_mode_drags_in_three_axes_without_turns()
+    {
+        Start("Robby");
+        Do("click Btn_FreeMode");
+        Open("Game");
+        Do("mouse JengaBlock28", "wait 1", "drag JengaBlock28 0 150");
+        Assert.True(Obj("JengaBlock28").transform.position.y > 30);
+        Assert.Equal(new Vector2(0, 120), ((RectTransform)Obj("Panel_1P").transform).anchoredPosition);
+    }
+
+    [Fact]
+    public void J7_Pause_panel_continue_promotion_home_and_exit()
+    {
+        Start("Game");
+        Do("key Escape", "wait 0.6");
+        Assert.Equal(Vector3.one, Obj("Panel_Option").transform.localScale);
+        Do("click Btn_Option_Continue", "wait 0.6");
+        Assert.Equal(Vector3.zero, Obj("Panel_Option").transform.localScale);
+        Do("key Escape", "wait 5");
+        Assert.Equal("Promotion_Default", Get<RawImage>("Promotion").texture.name);
+        Do("click Promotion");
+        Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=com.example.promoapp", log);
+        Do("click Btn_Option_Home");
+        Assert.Equal("Robby", Engine.scene);
+        Open("Game");
+        Do("key Escape", "wait 0.6", "click Btn_Option_Exit");
+        Assert.True(Engine.quit);
+    }
+
+    [Fact]
+    public void J8_Winner_panel_shows_the_ad_and_the_winner_then_goes_back()
+    {
+        Start("Game");
+        DragOut("JengaBlock28");
+        DragOut("JengaBlock27", -160);
+        Do("wait 8");
+        Assert.Contains("Ad: interstitial (YOUR_AD_UNIT_ID)", log);
+        Assert.Equal("Winner : Computer", Text("WinnerText"));
+        Assert.Equal(Vector3.one, Obj("Panel_Winner").transform.localScale);
+        Do("click Btn_Winner_OK", "wait 0.1");
+        Assert.Equal("CreateBlock2", Engine.scene);
+    }
+
+    [Fact]
+    public void J9_Lobby_shows_the_banner()
+    {
+        Start("Robby");
+        Assert.Contains("Ad: banner 360x50 at Bottom (YOUR_AD_UNIT_ID)", log);
+    }
+
+    [Fact]
+    public void J10_Decorations_move()
+    {
+        Start("Robby");
+        Vector3 yacht = Obj("Yacht").transform.position, cam = Obj("Main Camera").transform.position;
+        Do("wait 1");
+        Assert.NotEqual(yacht, Obj("Yacht").transform.position);
+        Assert.NotEqual(cam, Obj("Main Camera").transform.position);
+        Assert.Equal(Obj("Main Camera").transform.eulerAngles, Obj("Yacht").transform.eulerAngles);
+        Assert.InRange(Obj("Ring").transform.eulerAngles.z, 85, 95);
+        Assert.Equal("Block Tower", Text("Title"));
+    }
+
+    [Fact]
+    public void J11_Number_keys_push_their_blocks()
+    {
+        Start("TestShow");
+        Do("key Alpha1", "key Alpha0", "wait 1");
+        Assert.True(Obj("Block1").transform.position.z > 1);
+        Assert.True(Obj("Block10").transform.position.z > Obj("Block1").transform.position.z);
+        Assert.Equal(0, Obj("Block2").transform.position.z);
+    }
+}
