@@ -78,9 +78,11 @@ public static class Host
         return g;
     }
 
-    /// <summary>What the EventSystem does for a uGUI button or toggle, or the message an NGUI button sends.</summary>
+    /// <summary>What the EventSystem does for a uGUI button or toggle, or the message an NGUI button sends.
+    /// Like the EventSystem, it acts within a frame, so a scene just loaded has started first.</summary>
     static void Click(string name)
     {
+        Engine.Frame();
         GameObject g = Need(name);
         if (g == null) return;
         if (Older && ngui.TryGetValue(name, out var n)) n.target.SendMessage(n.message, g);
@@ -111,6 +113,7 @@ public static class Host
 
     static void Slide(string name, float value)
     {
+        Engine.Frame();
         GameObject g = Need(name);
         if (g == null) return;
         if (g.GetComponent<UISlider>() is UISlider s) s.value = value;

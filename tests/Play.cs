@@ -11,16 +11,18 @@ using UnityEngine.UI;
 /// </summary>
 public abstract class Play
 {
+    /// <summary>The game's static fields as a new run has them, read before any test plays.</summary>
+    static readonly Dictionary<FieldInfo, object> fresh = typeof(WState).Assembly.GetTypes()
+        .Where(t => !t.IsGenericTypeDefinition)
+        .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+        .Where(f => !f.IsLiteral && !f.IsInitOnly)
+        .ToDictionary(f => f, f => f.GetValue(null));
+
     protected readonly List<string> log = new List<string>();
 
     protected Play()
     {
-        foreach (var t in typeof(WState).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition))
-        {
-            foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral && !f.IsInitOnly))
-                f.SetValue(null, f.FieldType.IsValueType ? System.Activator.CreateInstance(f.FieldType) : null);
-            t.TypeInitializer?.Invoke(null, null);
-        }
+        foreach (var f in fresh) f.Key.SetValue(null, f.Value);
         Engine.Output = log.Add;
         Random.InitState(7);
     }
