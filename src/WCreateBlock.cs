@@ -220,6 +220,11 @@ public class WCreateBlock : MonoBehaviour
     void Start()
     {
         GC.Collect();
+
+        zengaSet = new GameObject[curZengaCnt];
+        rotAddAngle = manager.TwistAngle;
+        themaIndex = manager.CurThema;
+        CreateBlock(themaIndex);
     }
 
     /// <summary>

@@ -36,6 +36,51 @@ public class ProgramTests : Play
         Assert.Equal(0, PlayerPrefs.GetInt("GameCnt"));
     }
 
+    /// <summary>Chooses the theme in the lobby (Btn_Next steps on from theme 1) and opens block setup.</summary>
+    static void Setup(int thema)
+    {
+        Start("Robby");
+        for (int i = 1; i < thema; i++) Do("click Btn_Next");
+        Do("click Btn_Start", "wait 0.1");
+    }
+
+    static float Turn(Transform t) => t.eulerAngles.y;
+
+    [Fact]
+    public void Block_setup_builds_the_preview_by_theme_layout_and_paints_it()
+    {
+        Setup(2);
+        var set = Obj("JengaSet").transform;
+        Assert.Equal(10, set.childCount);
+        for (int j = 0; j < 10; j++)
+        {
+            Assert.Equal(2, set.GetChild(j).childCount);
+            Assert.Equal((j % 2 * 90 + 10 * j) % 360, Turn(set.GetChild(j)), 2);
+        }
+        Do("click Btn_Type_Right");
+        Assert.Equal(1, PlayerPrefs.GetInt("JengaMat"));
+        var wood = Get<WCreateBlock>("CreateBlock").jengaWoodMat;
+        Assert.All(Get<WCreateBlock>("CreateBlock").zengaSet, b => Assert.Contains(b.GetComponent<MeshRenderer>().sharedMaterial, wood));
+
+        Setup(3);
+        set = Obj("JengaSet").transform;
+        for (int j = 0; j < 10; j++) Assert.Equal(j % 2 * 90 + (j % 2 == 0 ? 45 : 0), Turn(set.GetChild(j)), 2);
+    }
+
+    [Fact]
+    public void Block_types_cycle_both_ways()
+    {
+        Setup(1);
+        Assert.Equal(30, Obj("JengaSet").transform.childCount);
+        var seen = new System.Collections.Generic.List<string>();
+        for (int i = 0; i < 6; i++) { Do("click Btn_Type_Right"); seen.Add(Text("ZengaType")); }
+        for (int i = 0; i < 6; i++) { Do("click Btn_Type_Left"); seen.Add(Text("ZengaType")); }
+        Assert.Equal(new[] { "Wood", "Brick", "Ice", "ColorFul", "Gold", "Basic", "Gold", "Colorfull", "Ice", "Brick", "Wood", "Basic" }, seen);
+        Do("click Btn_Type_Left");
+        Assert.Equal(5, PlayerPrefs.GetInt("JengaMat"));
+        Assert.Same(ProgramScenes.Types[5], Get<MeshRenderer>("Zenga0").sharedMaterial);
+    }
+
     [Fact]
     public void J2_Block_setup_restores_the_saved_type()
     {
