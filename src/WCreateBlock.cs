@@ -401,6 +401,7 @@ public class WCreateBlock : MonoBehaviour
             }
 
         }
+        PlayerPrefs.SetString("JengaType", zenType.ToString());
     }
 
 }

@@ -89,6 +89,12 @@ public class ProgramTests : Play
         Assert.Equal("10", Text("ZengaNum"));
         Assert.Equal(0, PlayerPrefs.GetInt("JengaMat"));
         Assert.Same(ProgramScenes.Types[0], WState.Instance.JengaMat);
+
+        Do("click Btn_Type_Right");
+        Open("CreateBlock2");
+        Assert.Equal("Wood", Text("ZengaType"));
+        Assert.Equal(1, PlayerPrefs.GetInt("JengaMat"));
+        Assert.Same(ProgramScenes.Types[1], WState.Instance.JengaMat);
     }
 
     [Fact]
