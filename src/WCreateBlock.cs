@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Theme picker for the block tower. The chosen index is saved under "JengaMat", and
@@ -213,6 +214,11 @@ public class WCreateBlock : MonoBehaviour
                     break;
             }
             this.ZengaType();
+        }
+
+        if (name == "Btn_Start")
+        {
+            SceneManager.LoadScene("Loading");
         }
 
     }

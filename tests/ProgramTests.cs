@@ -46,6 +46,23 @@ public class ProgramTests : Play
 
     static float Turn(Transform t) => t.eulerAngles.y;
 
+    /// <summary>Chooses the mode in the lobby and goes on through block setup and loading to the game.</summary>
+    static void ToGame(string mode)
+    {
+        Start("Robby");
+        Do("click " + mode, "click Btn_Start", "click Btn_Start", "wait 0.2");
+    }
+
+    [Fact]
+    public void The_way_from_the_lobby_through_block_setup_reaches_the_game()
+    {
+        ToGame("Btn_1PvsCom");
+        Assert.Equal(new[] { "Scene: Robby", "Scene: CreateBlock2", "Scene: Loading", "Scene: Game" }, log.Where(l => l.StartsWith("Scene")));
+        Do("wait 1");
+        Assert.Equal(30, Obj("JengaBlockSet_0(Clone)").transform.childCount);
+        Assert.Equal(new Vector3(0, 27, 3), Obj("JengaBlock30").transform.position);
+    }
+
     [Fact]
     public void Block_setup_builds_the_preview_by_theme_layout_and_paints_it()
     {
@@ -109,9 +126,7 @@ public class ProgramTests : Play
     [Fact]
     public void J4_Two_players_pass_the_turn_and_two_falls_lose_it()
     {
-        Start("Robby");
-        Do("click Btn_1Pvs2P");
-        Open("Game");
+        ToGame("Btn_1Pvs2P");
         DragOut("JengaBlock28");
         Assert.Equal("Drag", Text("Panel_1P_Message"));
         Do("wait 8");
@@ -134,9 +149,7 @@ public class ProgramTests : Play
     [InlineData("Btn_1PvsCom", "TimeOver! Com Win")]
     public void Time_over_after_40_seconds_loses_the_turn_holder(string mode, string text)
     {
-        Start("Robby");
-        Do("click " + mode);
-        Open("Game");
+        ToGame(mode);
         Do("wait 39");
         Assert.Equal("", Text("WinnerText"));
         Assert.Equal("1", Text("Panel_1P_Timer"));
@@ -147,9 +160,7 @@ public class ProgramTests : Play
     [Fact]
     public void J5_The_computer_searches_selects_pushes_and_hands_the_turn_back()
     {
-        Start("Robby");
-        Do("click Btn_1PvsCom");
-        Open("Game");
+        ToGame("Btn_1PvsCom");
         DragOut("JengaBlock28");
         var said = Watch(() => Text("Panel_Com_Message"), 18);
         Assert.Equal(new[] { "Wait", "Search", "Select", "Push", "Wait" }, said);
@@ -163,9 +174,7 @@ public class ProgramTests : Play
     [Fact]
     public void The_computer_picks_a_block_of_a_middle_floor()
     {
-        Start("Robby");
-        Do("click Btn_1PvsCom");
-        Open("Game");
+        ToGame("Btn_1PvsCom");
         DragOut("JengaBlock28");
         Do("wait 8.5");
         Assert.Equal("Select", Text("Panel_Com_Message"));
@@ -176,9 +185,7 @@ public class ProgramTests : Play
     [Fact]
     public void J6_Free_mode_drags_in_three_axes_without_turns()
     {
-        Start("Robby");
-        Do("click Btn_FreeMode");
-        Open("Game");
+        ToGame("Btn_FreeMode");
         Do("mouse JengaBlock28", "wait 1", "drag JengaBlock28 0 150");
         Assert.True(Obj("JengaBlock28").transform.position.y > 30);
         Assert.Equal(new Vector2(0, 120), ((RectTransform)Obj("Panel_1P").transform).anchoredPosition);
@@ -198,7 +205,7 @@ public class ProgramTests : Play
         Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=com.example.promoapp", log);
         Do("click Btn_Option_Home");
         Assert.Equal("Robby", Engine.scene);
-        Open("Game");
+        Do("click Btn_Start", "click Btn_Start", "wait 0.2");
         Do("key Escape", "wait 0.6", "click Btn_Option_Exit");
         Assert.True(Engine.quit);
     }
