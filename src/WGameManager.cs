@@ -141,6 +141,11 @@ public class WGameManager : MonoBehaviour {
         pJenga = (GameObject)Instantiate(Resources.Load("JengaBlockSet/JengaBlockSet_" + random.ToString()));
         WBlockSet tBlockSet = pJenga.GetComponent<WBlockSet>();
 
+        foreach (Transform block in pJenga.transform)
+        {
+            block.GetComponent<MeshRenderer>().material = jengaMat;
+        }
+
         if (WState.playMode == WState.EPlayMode.e1PvsCom)
         {
             player_com.GetComponent<WComputer>().SetBlockInfo(pJenga,tBlockSet.m_nFloorNum);

@@ -99,6 +99,15 @@ public class ProgramTests : Play
     }
 
     [Fact]
+    public void The_game_tower_takes_the_type_chosen_in_block_setup()
+    {
+        Start("Robby");
+        Do("click Btn_Start", "click Btn_Type_Right", "click Btn_Type_Right", "click Btn_Start", "wait 0.2");
+        Material brick = Get<WGameManager>("GameManager").jengaAllMat[2];
+        Assert.All(Enumerable.Range(1, 30).Select(i => Get<MeshRenderer>("JengaBlock" + i)), r => Assert.Same(brick, r.sharedMaterial));
+    }
+
+    [Fact]
     public void J2_Block_setup_restores_the_saved_type()
     {
         Start("CreateBlock2");
