@@ -22,6 +22,8 @@ public class Scene2CreateBlock : MonoBehaviour
 
         // Parenting to floorObj makes the shape move with the floor when Shake moves it.
         jenga.transform.parent = floorObj.transform;
+
+        StartCoroutine(Shake());
     }
 
     IEnumerator Shake()

@@ -132,6 +132,19 @@ public class OlderTests : Play
     }
 
     [Fact]
+    public void Scene2_floor_shakes_after_3_seconds_and_carries_the_shape()
+    {
+        PlayTheme(2, 1);
+        Vector3 floor = Obj("Floor").transform.position, block = Obj("Zenga0").transform.position;
+        Do("wait 2");
+        Assert.Equal(floor, Obj("Floor").transform.position);
+        Do("wait 2");
+        Vector3 moved = Obj("Floor").transform.position - floor;
+        Assert.True(moved.y > 0.1f);
+        Assert.True((Obj("Zenga0").transform.position - block - moved).magnitude < 0.001f);
+    }
+
+    [Fact]
     public void A_held_block_moves_with_the_finger_and_the_camera_holds_still()
     {
         PlayTheme(1, 1);
