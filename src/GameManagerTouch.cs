@@ -126,6 +126,7 @@ public class GameManagerTouch : MonoBehaviour {
 					if(camLookAt == false)
 					{
 						camLookAt = true;
+						StartCoroutine("CamMove");
 					}
 					touchPossible = false;
 		

@@ -145,6 +145,14 @@ public class OlderTests : Play
     }
 
     [Fact]
+    public void The_camera_target_follows_a_block_dragged_by_touch()
+    {
+        PlayTheme(1, 1);
+        Do("tap Zenga3", "wait 1", "drag Zenga3 40 0", "wait 1");
+        Assert.True((Obj("CamTarget").transform.position - Obj("Zenga3").transform.position).magnitude < 0.1f);
+    }
+
+    [Fact]
     public void A_held_block_moves_with_the_finger_and_the_camera_holds_still()
     {
         PlayTheme(1, 1);
