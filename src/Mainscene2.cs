@@ -48,8 +48,9 @@ public class MainScene2 : MonoBehaviour
         {
             Destroy(jenga);
 
-            // Resetting to 0 before the increment makes 6 go to 7, and 7 wrap to 1.
-            if (curIndex >= 7)
+            // Resetting to 0 before the increment wraps 6 round to 1, mirroring Left, so the index
+            // stays within 1..6.
+            if (curIndex >= 6)
                 curIndex = 0;
 
             curIndex++;

@@ -63,7 +63,7 @@ public class OlderTests : Play
     }
 
     [Fact]
-    public void J14_Preset_shapes_swap_and_wrap_and_start_stores_the_type()
+    public void J14_Preset_shapes_swap_and_wrap_both_ways_and_start_stores_the_type()
     {
         Start("MainMenu2");
         Assert.NotNull(GameObject.Find("Type3(Clone)"));
@@ -72,8 +72,11 @@ public class OlderTests : Play
         Assert.Null(GameObject.Find("Type3(Clone)"));
         Do("click Left");
         Assert.NotNull(GameObject.Find("Type6(Clone)"));
-        Do("click Start_Btn");
-        Assert.Equal(6, Settings.Scene2JengaType);
+        Do("click Right");
+        Assert.NotNull(GameObject.Find("Type1(Clone)"));
+        Assert.Null(GameObject.Find("Type6(Clone)"));
+        Do("click Right", "click Start_Btn");
+        Assert.Equal(2, Settings.Scene2JengaType);
         Assert.Equal("Loading", Engine.scene);
     }
 
