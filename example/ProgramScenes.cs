@@ -23,7 +23,7 @@ public static class ProgramScenes
     /// <summary>Blocks JengaBlock1..3N, three a floor and crossing, floor n holding 3n-2 to 3n.</summary>
     static GameObject BlockSet(int floors)
     {
-        var set = new GameObject("JengaBlockSet_" + 0);
+        var set = new GameObject("JengaBlockSet_0");
         var ws = set.AddComponent<WBlockSet>();
         ws.m_nFloorNum = floors;
         ws.m_strTitle_En = "Basic Tower";

@@ -63,17 +63,7 @@ public class TweenScale : UITweener
     protected override void OnUpdate(float factor, bool isFinished) => cachedTransform.localScale = Vector3.LerpUnclamped(from, to, factor);
 }
 
-public class TweenRotation : UITweener
+public abstract class TweenRotation : UITweener
 {
     public Vector3 from, to;
-
-    /// <summary>Turns by the shorter way between the two rotations.</summary>
-    protected override void OnUpdate(float factor, bool isFinished)
-    {
-        Quaternion a = Quaternion.Euler(from), b = Quaternion.Euler(to);
-        float dot = a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w, s = dot < 0 ? -1 : 1, k = 1 - factor;
-        var q = new Quaternion(a.x * k + b.x * s * factor, a.y * k + b.y * s * factor, a.z * k + b.z * s * factor, a.w * k + b.w * s * factor);
-        float n = (float)Math.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
-        cachedTransform.localRotation = new Quaternion(q.x / n, q.y / n, q.z / n, q.w / n);
-    }
 }

@@ -38,7 +38,6 @@ namespace UnityEngine
             this.name = name;
             SetTransform(components.Contains(typeof(RectTransform)) ? new RectTransform() : new Transform());
             Engine.objects.Add(this);
-            foreach (Type t in components.Where(t => t != typeof(RectTransform))) AddComponent(t);
         }
 
         internal GameObject(string name, Transform t) { this.name = name; SetTransform(t); Engine.objects.Add(this); }
@@ -61,7 +60,7 @@ namespace UnityEngine
         public T GetComponent<T>() where T : class => comps.OfType<T>().FirstOrDefault();
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
-        public Component AddComponent(Type t)
+        internal Component AddComponent(Type t)
         {
             var c = (Component)Activator.CreateInstance(t);
             c.go = this;
@@ -150,7 +149,7 @@ namespace UnityEngine
             set => localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value;
         }
 
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+        public Vector3 eulerAngles => rotation.eulerAngles;
         public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
         public Vector3 forward => rotation * Vector3.forward;
         public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
@@ -171,7 +170,6 @@ namespace UnityEngine
     public class RectTransform : Transform
     {
         public Vector2 anchoredPosition;
-        public Vector2 sizeDelta;
     }
 
     public class Behaviour : Component

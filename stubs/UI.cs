@@ -28,9 +28,8 @@ namespace UnityEngine.EventSystems
     public class EventSystem : MonoBehaviour
     {
         public static EventSystem current;
-        GameObject selected;
         void OnEnable() => current = this;
-        public void SetSelectedGameObject(GameObject g) => selected = g;
+        public void SetSelectedGameObject(GameObject selected) { }
     }
 }
 

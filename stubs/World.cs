@@ -264,8 +264,7 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool isPlaying;
-        public void Play() => isPlaying = true;
+        public void Play() { }
     }
 
     /// <summary>A real HTTP GET in the background, with a timeout; error is set when it fails.</summary>
@@ -273,7 +272,7 @@ namespace UnityEngine
     {
         static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(4) };
         readonly Task<byte[]> task;
-        public readonly string url;
+        readonly string url;
 
         public WWW(string url)
         {

@@ -10,7 +10,7 @@ using UnityEngine;
 public class iTween : MonoBehaviour
 {
     public enum EaseType { linear, easeInOutSine, spring }
-    public enum LoopType { none, loop, pingPong }
+    public enum LoopType { none, pingPong }
 
     string kind;
     Action<float> apply;
@@ -70,6 +70,6 @@ public class iTween : MonoBehaviour
         if (r < 1) return;
         passed = 0;
         if (loop == LoopType.pingPong) back = !back;
-        else if (loop == LoopType.none) { stopped = true; Destroy(this); }
+        else { stopped = true; Destroy(this); }
     }
 }
