@@ -167,28 +167,18 @@ public class ProgramTests : Play
     }
 
     [Fact]
-    public void J5_The_computer_searches_selects_pushes_and_hands_the_turn_back()
+    public void J5_The_computer_searches_a_middle_floor_selects_pushes_and_hands_the_turn_back()
     {
         ToGame("Btn_1PvsCom");
         DragOut("JengaBlock28");
-        var said = Watch(() => Text("Panel_Com_Message"), 18);
+        var said = Watch(() => Text("Panel_Com_Message"), 8.6f);
+        Assert.InRange(Obj("RedBlock").transform.parent.GetComponent<WBlock>().floor, 2, 9);
+        Assert.Same(Get<WComputer>("Computer").selectedBlockMesh[0], Get<MeshFilter>("RedBlock").mesh);
+        said.AddRange(Watch(() => Text("Panel_Com_Message"), 10).Skip(1));
         Assert.Equal(new[] { "Wait", "Search", "Select", "Push", "Wait" }, said);
         Assert.Equal(WState.PlayerAutority.eShot_1p, WState.playerAutority);
         Assert.Equal("Select", Text("Panel_1P_Message"));
         Assert.Equal(28, Obj("JengaBlockSet_0(Clone)").transform.childCount);
-        var com = Get<WComputer>("Computer");
-        Assert.Same(com.selectedBlockMesh[0], Get<MeshFilter>("RedBlock").mesh);
-    }
-
-    [Fact]
-    public void The_computer_picks_a_block_of_a_middle_floor()
-    {
-        ToGame("Btn_1PvsCom");
-        DragOut("JengaBlock28");
-        Do("wait 8.5");
-        Assert.Equal("Select", Text("Panel_Com_Message"));
-        int floor = Obj("RedBlock").transform.parent.GetComponent<WBlock>().floor;
-        Assert.InRange(floor, 2, 9);
     }
 
     [Fact]
@@ -208,7 +198,8 @@ public class ProgramTests : Play
         Assert.Equal(Vector3.one, Obj("Panel_Option").transform.localScale);
         Do("click Btn_Option_Continue", "wait 0.6");
         Assert.Equal(Vector3.zero, Obj("Panel_Option").transform.localScale);
-        Do("key Escape", "wait 5");
+        System.Threading.Thread.Sleep(500);
+        Do("key Escape", "wait 0.6");
         Assert.Equal("Promotion_Default", Get<RawImage>("Promotion").texture.name);
         Do("click Promotion");
         Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=com.example.promoapp", log);
