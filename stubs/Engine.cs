@@ -19,7 +19,7 @@ namespace UnityEngine
         internal static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
         static string pendingScene;
         internal static bool loading;
-        public static int frame;
+        internal static int frame;
         public static bool quit;
         public static string scene;
         /// <summary>Where log lines, URLs and ads are printed.</summary>
