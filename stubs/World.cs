@@ -11,7 +11,7 @@ namespace UnityEngine
 {
     public enum KeyCode { None, A, S, Escape, Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9 }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Ended }
 
     public struct Touch
     {
@@ -86,13 +86,12 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60;
-        const float W = 1280, H = 720;
+        const float W = 1280, H = 720, FieldOfView = 60;
 
         public static Camera main =>
             Engine.objects.FirstOrDefault(g => g.live && g.tag == "MainCamera" && g.GetComponent<Camera>() != null)?.GetComponent<Camera>();
 
-        float Tan => (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2);
+        float Tan => (float)Math.Tan(FieldOfView * Mathf.Deg2Rad / 2);
         Vector3 Dir(Vector3 p) => new Vector3((p.x / W * 2 - 1) * Tan * W / H, (p.y / H * 2 - 1) * Tan, 1);
         public Ray ScreenPointToRay(Vector3 p) => new Ray(transform.position, transform.rotation * Dir(p));
         public Vector3 ScreenToWorldPoint(Vector3 p) => transform.position + transform.rotation * (Dir(p) * p.z);

@@ -148,15 +148,7 @@ public class OlderTests : Play
     }
 
     [Fact]
-    public void The_camera_target_follows_a_block_dragged_by_touch()
-    {
-        PlayTheme(1, 1);
-        Do("tap Zenga3", "wait 1", "drag Zenga3 40 0", "wait 1");
-        Assert.True((Obj("CamTarget").transform.position - Obj("Zenga3").transform.position).magnitude < 0.1f);
-    }
-
-    [Fact]
-    public void A_held_block_moves_with_the_finger_and_the_camera_holds_still()
+    public void A_held_block_moves_with_the_finger_the_camera_holds_still_and_its_target_follows()
     {
         PlayTheme(1, 1);
         var nav = Get<CameraNav>("Main Camera");
@@ -168,6 +160,8 @@ public class OlderTests : Play
         Assert.True(Obj("Zenga3").transform.position.x > start.x + 2);
         Assert.Equal(yaw, nav.x);
         Assert.True(nav.isPossible);
+        Do("wait 1");
+        Assert.True((Obj("CamTarget").transform.position - Obj("Zenga3").transform.position).magnitude < 0.1f);
         Do("drag Ground 100 0");
         Assert.NotEqual(yaw, nav.x);
     }

@@ -54,10 +54,13 @@ public class ProgramTests : Play
     }
 
     [Fact]
-    public void The_way_from_the_lobby_through_block_setup_reaches_the_game()
+    public void The_way_from_the_lobby_through_block_setup_reaches_the_game_with_the_chosen_type()
     {
-        ToGame("Btn_1PvsCom");
+        Start("Robby");
+        Do("click Btn_Start", "click Btn_Type_Right", "click Btn_Type_Right", "click Btn_Start", "wait 0.2");
         Assert.Equal(new[] { "Scene: Robby", "Scene: CreateBlock2", "Scene: Loading", "Scene: Game" }, log.Where(l => l.StartsWith("Scene")));
+        Material brick = Get<WGameManager>("GameManager").jengaAllMat[2];
+        Assert.All(Enumerable.Range(1, 30).Select(i => Get<MeshRenderer>("JengaBlock" + i)), r => Assert.Same(brick, r.sharedMaterial));
         Do("wait 1");
         Assert.Equal(30, Obj("JengaBlockSet_0(Clone)").transform.childCount);
         Assert.Equal(new Vector3(0, 27, 3), Obj("JengaBlock30").transform.position);
@@ -96,15 +99,6 @@ public class ProgramTests : Play
         Do("click Btn_Type_Left");
         Assert.Equal(5, PlayerPrefs.GetInt("JengaMat"));
         Assert.Same(ProgramScenes.Types[5], Get<MeshRenderer>("Zenga0").sharedMaterial);
-    }
-
-    [Fact]
-    public void The_game_tower_takes_the_type_chosen_in_block_setup()
-    {
-        Start("Robby");
-        Do("click Btn_Start", "click Btn_Type_Right", "click Btn_Type_Right", "click Btn_Start", "wait 0.2");
-        Material brick = Get<WGameManager>("GameManager").jengaAllMat[2];
-        Assert.All(Enumerable.Range(1, 30).Select(i => Get<MeshRenderer>("JengaBlock" + i)), r => Assert.Same(brick, r.sharedMaterial));
     }
 
     [Fact]
