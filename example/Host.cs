@@ -16,6 +16,9 @@ public static class Host
     /// <summary>The older version's NGUI buttons: the object that gets the message, and the message.</summary>
     public static readonly Dictionary<string, (GameObject target, string message)> ngui = new Dictionary<string, (GameObject, string)>();
 
+    /// <summary>The game time of the last scene load that a command made.</summary>
+    static float? loadedAt;
+
     public static void Main(string[] args)
     {
         Start(args.Length > 0 ? args[0] : "Robby");
@@ -34,12 +37,18 @@ public static class Host
     }
 
     /// <summary>Adds a scene builder that announces the load.</summary>
-    public static void Scene(string name, Action build) => Engine.AddScene(name, () => { Engine.Output("Scene: " + name); build(); });
+    public static void Scene(string name, Action build) => Engine.AddScene(name, () => { Engine.Output("Scene: " + name); loadedAt = Time.time; build(); });
 
-    /// <summary>Plays one command; an exception in the game's handlers is logged, as Unity's event system does.</summary>
+    /// <summary>Plays one command; an exception in the game's handlers is logged, as Unity's event system does.
+    /// A command that loads a scene ends after that scene's first frame, as a player first sees it.</summary>
     public static void Run(string line)
     {
-        try { Play(line); }
+        loadedAt = null;
+        try
+        {
+            Play(line);
+            if (loadedAt == Time.time) Engine.Frame();
+        }
         catch (Exception e) { Debug.LogError(e); }
     }
 

@@ -41,7 +41,7 @@ public class ProgramTests : Play
     {
         Start("Robby");
         for (int i = 1; i < thema; i++) Do("click Btn_Next");
-        Do("click Btn_Start", "wait 0.1");
+        Do("click Btn_Start");
     }
 
     static float Turn(Transform t) => t.eulerAngles.y;
