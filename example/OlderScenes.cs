@@ -123,6 +123,7 @@ public static class OlderScenes
     static void MainMenu2()
     {
         MainCamera(new Vector3(0, 10, 0), 15, 0, 50);
+        Box("Stand", new Vector3(0, 1.5f, 0), new Vector3(30, 2, 30));
         var g = Go("MainScene2");
         g.AddComponent<Variable>();
         g.AddComponent<MainScene2>();

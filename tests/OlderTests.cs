@@ -63,10 +63,12 @@ public class OlderTests : Play
     }
 
     [Fact]
-    public void J14_Preset_shapes_swap_and_wrap_both_ways_and_start_stores_the_type()
+    public void J14_Preset_shapes_swap_and_wrap_both_ways_rest_on_the_stand_and_start_stores_the_type()
     {
         Start("MainMenu2");
         Assert.NotNull(GameObject.Find("Type3(Clone)"));
+        Do("wait 3");
+        Assert.Equal(new Vector3(-3, 4, 0), Obj("Zenga0").transform.position);
         Do("click Left", "click Left");
         Assert.NotNull(GameObject.Find("Type1(Clone)"));
         Assert.Null(GameObject.Find("Type3(Clone)"));
@@ -75,7 +77,10 @@ public class OlderTests : Play
         Do("click Right");
         Assert.NotNull(GameObject.Find("Type1(Clone)"));
         Assert.Null(GameObject.Find("Type6(Clone)"));
-        Do("click Right", "click Start_Btn");
+        Do("click Right", "wait 2");
+        Assert.NotNull(GameObject.Find("Type2(Clone)"));
+        Assert.Equal(new Vector3(-3, 4, 0), Obj("Zenga0").transform.position);
+        Do("click Start_Btn");
         Assert.Equal(2, Settings.Scene2JengaType);
         Assert.Equal("Loading", Engine.scene);
     }
