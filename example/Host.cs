@@ -56,23 +56,28 @@ public static class Host
     {
         string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (w.Length == 0) return;
-        float F(int i) => float.Parse(w[i], CultureInfo.InvariantCulture);
+        // NAME is every word between the command and its numbers, so it may hold spaces.
+        int numbers = w[0] == "drag" ? 2 : w[0] == "slide" || w[0] == "wait" || w[0] == "pinch" ? 1 : 0;
+        string name = string.Join(" ", w, 1, w.Length - 1 - numbers);
+        float F(int i) => float.Parse(w[w.Length - numbers + i], CultureInfo.InvariantCulture);
         switch (w[0])
         {
-            case "click": Click(w[1]); break;
+            case "click": Click(name); break;
             case "key":
-                var key = Enum.Parse<KeyCode>(w[1]);
+                var key = Enum.Parse<KeyCode>(name);
                 Input.SetKey(key, true);
                 Engine.Frame();
                 Input.SetKey(key, false);
                 Engine.Frame();
                 break;
+            // In the program's scenes a finger is also the mouse, as on a phone; the older version keeps them apart.
             case "mouse":
-            case "tap": Press(w[1], w[0] == "tap", 0, 0); break;
-            case "drag": Press(w[1], Older, F(2), F(3)); break;
-            case "slide": Slide(w[1], F(2)); break;
-            case "wait": Engine.Run(F(1)); break;
-            case "show": Engine.Output(Show(w[1])); break;
+            case "tap": Press(name, !Older || w[0] == "tap", !Older || w[0] == "mouse", 0, 0); break;
+            case "drag": Press(name, true, !Older, F(0), F(1)); break;
+            case "pinch": Pinch(F(0)); break;
+            case "slide": Slide(name, F(0)); break;
+            case "wait": Engine.Run(F(0)); break;
+            case "show": Engine.Output(Show(name)); break;
             case "prefs":
                 foreach (var p in PlayerPrefs.All) Engine.Output(p.Key + " = " + p.Value);
                 break;
@@ -100,8 +105,9 @@ public static class Host
         Engine.Frame();
     }
 
-    /// <summary>Presses on a world object through the camera, moves by (dx, dy) pixels over 20 frames and lets go.</summary>
-    static void Press(string name, bool touch, float dx, float dy)
+    /// <summary>Presses on a world object through the camera with a finger, the mouse or both, moves by (dx, dy)
+    /// pixels over 20 frames and lets go.</summary>
+    static void Press(string name, bool finger, bool mouse, float dx, float dy)
     {
         GameObject g = Need(name);
         if (g == null) return;
@@ -109,14 +115,32 @@ public static class Host
         at.z = 0;
         void Put(Vector3 p, TouchPhase phase)
         {
-            if (touch) Input.SetTouch(p, phase);
-            else Input.SetMouse(p, phase != TouchPhase.Ended);
+            if (finger) Input.SetTouch(0, p, phase);
+            if (mouse) Input.SetMouse(p, phase != TouchPhase.Ended);
             Engine.Frame();
         }
         Put(at, TouchPhase.Began);
         int steps = dx != 0 || dy != 0 ? 20 : 0;
         for (int i = 1; i <= steps; i++) Put(at + new Vector3(dx, dy) * i / steps, TouchPhase.Moved);
         Put(at + new Vector3(dx, dy), TouchPhase.Ended);
+        Engine.Frame();
+    }
+
+    /// <summary>Two fingers on either side of the screen's centre move apart by some pixels (together when
+    /// negative) over 20 frames, and let go.</summary>
+    static void Pinch(float pixels)
+    {
+        var centre = new Vector2(640, 360);
+        float start = 100 + Math.Max(0, -pixels) / 2;
+        void Put(float half, TouchPhase phase)
+        {
+            Input.SetTouch(0, centre - new Vector2(half, 0), phase);
+            Input.SetTouch(1, centre + new Vector2(half, 0), phase);
+            Engine.Frame();
+        }
+        Put(start, TouchPhase.Began);
+        for (int i = 1; i <= 20; i++) Put(start + pixels / 2 * i / 20, TouchPhase.Moved);
+        Put(start + pixels / 2, TouchPhase.Ended);
         Engine.Frame();
     }
 

@@ -25,6 +25,7 @@ namespace UnityEngine
         static HashSet<KeyCode> keys = new HashSet<KeyCode>(), lastKeys = new HashSet<KeyCode>();
         static bool button, lastButton;
         static Vector3 lastMouse;
+        static readonly Vector2[] lastTouch = new Vector2[2];
         public static Vector3 mousePosition { get; private set; }
         public static Touch[] touches { get; private set; } = new Touch[0];
         public static int touchCount => touches.Length;
@@ -45,11 +46,14 @@ namespace UnityEngine
         /// <summary>For the host: the pointer and the left button from the next frame on.</summary>
         public static void SetMouse(Vector3 position, bool down) { mousePosition = position; button = down; }
 
-        /// <summary>For the host: one finger in the next frame; like a phone, the pointer follows it.</summary>
-        public static void SetTouch(Vector2 position, TouchPhase phase)
+        /// <summary>For the host: finger 0, or finger 1 beside it, in the next frame; deltaPosition is its move
+        /// since its last frame. Like a phone, the pointer follows the first finger.</summary>
+        public static void SetTouch(int finger, Vector2 position, TouchPhase phase)
         {
-            touches = new[] { new Touch { position = position, deltaPosition = position - (Vector2)mousePosition, phase = phase } };
-            mousePosition = position;
+            Vector2 delta = phase == TouchPhase.Began ? default : position - lastTouch[finger];
+            touches = touches.Take(finger).Append(new Touch { position = position, deltaPosition = delta, phase = phase }).ToArray();
+            lastTouch[finger] = position;
+            if (finger == 0) mousePosition = position;
         }
 
         internal static void EndFrame()

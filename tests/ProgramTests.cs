@@ -239,6 +239,26 @@ public class ProgramTests : Play
     }
 
     [Fact]
+    public void J17_One_finger_on_open_space_turns_the_camera_and_a_pinch_zooms_it()
+    {
+        Start("Game");
+        var nav = Get<CameraNav>("Main Camera");
+        float Distance() => (Obj("Main Camera").transform.position - Obj("CamTarget").transform.position).magnitude;
+        Do("mouse JengaBlock28", "wait 1");
+        float yaw = nav.x, far = Distance();
+        Do("drag JengaBlock28 20 0");
+        Assert.Equal(yaw, nav.x);
+        Do("drag Ground 200 0");
+        Assert.NotEqual(yaw, nav.x);
+
+        Do("pinch 200");
+        Assert.True(Distance() < far - 10);
+        Do("pinch -200", "show Main Camera");
+        Assert.Equal(far, Distance(), 2);
+        Assert.StartsWith("Main Camera: active", log.Last());
+    }
+
+    [Fact]
     public void J11_Number_keys_push_their_blocks()
     {
         Start("TestShow");
