@@ -93,7 +93,7 @@ public static class Host
     }
 
     /// <summary>What the EventSystem does for a uGUI button or toggle, or the message an NGUI button sends.
-    /// Like the EventSystem, it acts within a frame, so a scene just loaded has started first.</summary>
+    /// Like the EventSystem, it acts within a frame.</summary>
     static void Click(string name)
     {
         Engine.Frame();
