@@ -121,7 +121,7 @@ public class OlderTests : Play
 
         Do("click Btn_ReGame");
         Assert.Equal(2, log.FindAll(l => l == "Scene: Scene1").Count);
-        Do("wait 0.1", "click Btn_GoHome");
+        Do("click Btn_GoHome");
         Assert.Equal("Lobby", Engine.scene);
     }
 

@@ -214,7 +214,7 @@ public class ProgramTests : Play
         Assert.Contains("Ad: interstitial (YOUR_AD_UNIT_ID)", log);
         Assert.Equal("Winner : Computer", Text("WinnerText"));
         Assert.Equal(Vector3.one, Obj("Panel_Winner").transform.localScale);
-        Do("click Btn_Winner_OK", "wait 0.1");
+        Do("click Btn_Winner_OK");
         Assert.Equal("CreateBlock2", Engine.scene);
     }
 
