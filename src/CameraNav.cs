@@ -120,11 +120,10 @@ public class CameraNav : MonoBehaviour
     }
     public void Cam_event(float new_dis, float rot_x, float rot_y, Vector3 movePos, bool isTargetChange, float pan_x, float pan_y, float time)
     {
-        // Touch input stays off until MoveEnd runs, and MoveEnd is only scheduled when
-        // isTargetChange is true.
+        // Touch input stays off until MoveEnd runs when the tweens end.
         isComputerUse = true;
 
-        LeanTween.value(this.gameObject, distance, new_dis, time).setOnUpdate(UpdateValue_Dis);
+        LeanTween.value(this.gameObject, distance, new_dis, time).setOnUpdate(UpdateValue_Dis).setOnComplete(MoveEnd);
         LeanTween.value(this.gameObject, x, rot_x, time).setOnUpdate(UpdateValue_RotX);
         LeanTween.value(this.gameObject, y, rot_y, time).setOnUpdate(UpdateValue_RotY);
         LeanTween.value(this.gameObject, panPosX, pan_x, time).setOnUpdate(UpdateValue_PanX);

@@ -91,10 +91,9 @@ public class GameManager : MonoBehaviour {
 			// stays a tap.
 			if(clicktime > 0.1f && (bool)_pickOBJ)
 			{
-				_pickOBJ.GetComponent<Rigidbody>().useGravity = false;
-				
 				if(drag == true)
 				{
+					_pickOBJ.GetComponent<Rigidbody>().useGravity = false;
 					touchPossible = false;
 		
 					// This adds the frame time a second time, so while dragging the counter grows
@@ -197,6 +196,7 @@ public class GameManager : MonoBehaviour {
 					// the block.
 					if(touchPossible == true)
 					{
+						touchPossible = false;
 						GameObject mouseEffect = (GameObject)Instantiate(Resources.Load("Explosion/Touch"));
 						mouseEffect.transform.position = hit.point;
 						Destroy(mouseEffect, 1);

@@ -119,10 +119,9 @@ public class GameManagerTouch : MonoBehaviour {
 			
 			if(clicktime > 0.1f && (bool)_pickOBJ)
 			{
-				_pickOBJ.GetComponent<Rigidbody>().useGravity = false;
-				
 				if(drag == true)
 				{
+					_pickOBJ.GetComponent<Rigidbody>().useGravity = false;
 					if(camLookAt == false)
 					{
 						camLookAt = true;
@@ -140,7 +139,7 @@ public class GameManagerTouch : MonoBehaviour {
 			}
 		}
 		
-		if(touch.phase == TouchPhase.Ended)
+		if(touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
 		{
 			clicktime = 0;
 			
@@ -155,7 +154,7 @@ public class GameManagerTouch : MonoBehaviour {
 				_pickOBJ.GetComponent<ZengaDragObject>().enabled = true;
 			}
 			
-			if(Physics.Raycast(ray, out hit) && hit.collider.transform.gameObject.tag == "Zenga")
+			if(touch.phase == TouchPhase.Ended && Physics.Raycast(ray, out hit) && hit.collider.transform.gameObject.tag == "Zenga")
 			{	
 				if(_pickOBJ != hit.collider.transform.gameObject)
 				{
@@ -204,6 +203,7 @@ public class GameManagerTouch : MonoBehaviour {
 				{
 					if(touchPossible == true)
 					{
+						touchPossible = false;
 						GameObject mouseEffect = (GameObject)Instantiate(Resources.Load("Explosion/Touch"));
 						mouseEffect.transform.position = hit.point;
 						Destroy(mouseEffect, 1);

@@ -13,6 +13,6 @@ public class MyTweenRotation : TweenRotation
     /// </summary>
     protected override void OnUpdate(float factor, bool isFinished)
     {
-        cachedTransform.localRotation = Quaternion.Euler(Vector3.Slerp(from, to, factor));
+        cachedTransform.localRotation = Quaternion.Euler(Vector3.Lerp(from, to, factor));
     }
 }

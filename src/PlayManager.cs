@@ -64,8 +64,10 @@ public class PlayManager : MonoBehaviour
 
         // The countdown runs only for more than one player. For a single player the turn panel is
         // also hidden.
-        if (GetComponent<Variable>().PlayerNum != 1)
+        if (playerNum != 1)
             StartCoroutine(TimeCnt());
+        else
+            turnChangePanel.SetActive(false);
 
         tabPowerSliderObj.transform.GetComponent<UISlider>().value = manager.TabPower;
         dragPowerSliderObj.transform.GetComponent<UISlider>().value = manager.DragPower;

@@ -49,12 +49,18 @@ public class RobbyManager : MonoBehaviour
         // match the ones Init compares against.
         if (name == "Sound_On" )
         {
+            spSound.sprite = spSoundOnOff[0];
+            isSoundOn = true;
+            textSoundOnOff.text = "Sound On";
             WState.Instance.SoundOn = true;
             PlayerPrefs.SetString("Sound", "On");
             Debug.Log("사운드온");
         }
         else if(name == "Sound_Off" )
         {
+            spSound.sprite = spSoundOnOff[1];
+            isSoundOn = false;
+            textSoundOnOff.text = "Sound Off";
             WState.Instance.SoundOn = false;
             PlayerPrefs.SetString("Sound", "Off");
             Debug.Log("사운드오프");

@@ -95,12 +95,13 @@ public class WBlockDrag : MonoBehaviour
                 {
                     // 클릭한 오브젝트가 자기 자신일 경우
                 }
-                else
+                else if( isSelectPossible )
                 {
                     // 클릭한 오브젝트가 새로운 오브젝트 일 경우
 
-                    if( !isSelectPossible )
-                        return;
+                    // The dragged block gets its gravity back before the pick moves on.
+                    if( _pickOBJ != null )
+                        _pickOBJ.GetComponent<Rigidbody>().useGravity = true;
 
                     // The highlight is detached first so its world position, scale and rotation
                     // are set free of the old parent. It is then reparented so it follows the new

@@ -33,6 +33,7 @@ public class WTopPanel : MonoBehaviour
     {
         LeanTween.move(rectTransform, new Vector3(0f, 0f, 0f), 1.0f).setEase(LeanTweenType.easeInOutSine);
         isClosed = false;
+        StopCoroutine("StartTimer");
         StartCoroutine("StartTimer");
     }
 

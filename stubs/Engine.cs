@@ -178,6 +178,11 @@ namespace UnityEngine
             return c;
         }
 
+        internal static void StopCoroutine(MonoBehaviour owner, string method)
+        {
+            foreach (var c in coroutines.Where(c => c.owner == owner && c.method == method)) c.done = true;
+        }
+
         static bool Ready(Coroutine c)
         {
             switch (c.wait)
@@ -218,6 +223,7 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
+        internal string method;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object wait;
         internal float until;

@@ -37,23 +37,12 @@ namespace UnityEngine
         public static bool operator ==(Vector3 a, Vector3 b) => (a - b).magnitude < 1e-5f;
         public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
         public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
-        public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
         public static Vector3 Cross(Vector3 a, Vector3 b) =>
             new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
         public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
         public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t) => a + (b - a) * t;
 
-        /// <summary>Turns the direction and interpolates the length, as Unity's Vector3.Slerp.</summary>
-        public static Vector3 Slerp(Vector3 a, Vector3 b, float t)
-        {
-            t = Mathf.Clamp(t, 0, 1);
-            float la = a.magnitude, lb = b.magnitude;
-            float angle = (float)Math.Acos(Mathf.Clamp(Dot(a, b) / (la * lb + 1e-12f), -1, 1));
-            if (la < 1e-6f || lb < 1e-6f || angle < 1e-4f) return LerpUnclamped(a, b, t);
-            Vector3 axis = Cross(a, b);
-            if (axis.magnitude < 1e-6f) axis = Math.Abs(a.normalized.y) < 0.9f ? Cross(a, up) : Cross(a, forward);
-            return Quaternion.AngleAxis(angle * t * Mathf.Rad2Deg, axis) * a.normalized * (la + (lb - la) * t);
-        }
+        public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => LerpUnclamped(a, b, Mathf.Clamp(t, 0, 1));
 
         public override string ToString() => $"({x:F2}, {y:F2}, {z:F2})";
     }

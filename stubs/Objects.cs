@@ -200,8 +200,15 @@ namespace UnityEngine
     {
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
 
-        public Coroutine StartCoroutine(string method) =>
-            StartCoroutine((IEnumerator)Engine.Find(GetType(), method, 0).Invoke(this, null));
+        public Coroutine StartCoroutine(string method)
+        {
+            Coroutine c = StartCoroutine((IEnumerator)Engine.Find(GetType(), method, 0).Invoke(this, null));
+            c.method = method;
+            return c;
+        }
+
+        /// <summary>Stops this behaviour's coroutines that StartCoroutine(method) started.</summary>
+        public void StopCoroutine(string method) => Engine.StopCoroutine(this, method);
 
         public void Invoke(string method, float time) => Engine.invokes.Add((this, method, Time.time + time));
     }

@@ -140,6 +140,31 @@ public class OlderTests : Play
     }
 
     [Fact]
+    public void Only_a_press_on_the_picked_block_pushes_it()
+    {
+        foreach (bool finger in new[] { false, true })
+        {
+            PlayTheme(1, 1);
+            void Put(Vector3 at, bool down)
+            {
+                Vector3 p = Camera.main.WorldToScreenPoint(at);
+                p.z = 0;
+                if (finger) Input.SetTouch(0, p, down ? TouchPhase.Began : TouchPhase.Ended);
+                else Input.SetMouse(p, down);
+                Engine.Frame();
+            }
+            // A click picks the block and a second pushes it; then a press on open ground lets go over
+            // the front of the block as it slides into the tower.
+            Do((finger ? "tap" : "mouse") + " Zenga3");
+            Put(Obj("Zenga3").transform.position, true);
+            Put(Obj("Zenga3").transform.position, false);
+            Put(new Vector3(-20, 2.5f, -20), true);
+            Put(Obj("Zenga3").transform.position + new Vector3(0, -1, -1.4f), false);
+            Assert.InRange(Get<Rigidbody>("Zenga3").velocity.z, 50, 61);
+        }
+    }
+
+    [Fact]
     public void Scene2_floor_shakes_after_3_seconds_and_carries_the_shape()
     {
         PlayTheme(2, 1);

@@ -147,6 +147,22 @@ public class ProgramTests : Play
         Assert.Equal("Winner : Player2", Text("WinnerText"));
     }
 
+    [Fact]
+    public void A_drag_that_lets_go_over_another_block_lets_the_dragged_block_fall_and_frees_the_camera()
+    {
+        // Pulled away from the tower: the release over another block picks nothing new.
+        ToGame("Btn_1Pvs2P");
+        Do("mouse JengaBlock28", "wait 1", "drag JengaBlock28 0 60");
+        Assert.True(Get<Rigidbody>("JengaBlock28").useGravity);
+        Assert.True(Get<CameraNav>("Main Camera").isPossible);
+
+        // Drawn nearer: the release over JengaBlock22 picks it.
+        ToGame("Btn_1Pvs2P");
+        Do("mouse JengaBlock28", "wait 1", "drag JengaBlock28 40 -80", "wait 1");
+        Assert.Same(Obj("JengaBlock22").transform, Obj("Player1_Highlight").transform.parent);
+        Assert.True(Obj("JengaBlock28").transform.position.y < 26);
+    }
+
     [Theory]
     [InlineData("Btn_1Pvs2P", "TimeOver! You lose")]
     [InlineData("Btn_1PvsCom", "TimeOver! Com Win")]
