@@ -69,13 +69,12 @@ public class CameraNav : MonoBehaviour
                 Touch touchZero = Input.touches[0];
                 Touch touchOne = Input.touches[1];
 
-                float prevMagnitude = (touchOne.position - touchZero.position).magnitude;
-                // This is the finger spacing one frame earlier, and prevMagnitude is the spacing
-                // now. Spreading the fingers from 200 to 220 pixels gives a difference of 20, so
-                // distance drops by 2.
-                float currentMagnitude = ((touchOne.position - touchOne.deltaPosition) - (touchZero.position - touchZero.deltaPosition)).magnitude;
+                float currentMagnitude = (touchOne.position - touchZero.position).magnitude;
+                float prevMagnitude = ((touchOne.position - touchOne.deltaPosition) - (touchZero.position - touchZero.deltaPosition)).magnitude;
 
-                float difference = prevMagnitude - currentMagnitude;
+                // Spreading the fingers from 200 to 220 pixels gives a difference of 20, so
+                // distance drops by 2.
+                float difference = currentMagnitude - prevMagnitude;
 
                 distance -= difference * 0.1f;
 
