@@ -54,7 +54,6 @@ public class CameraNav : MonoBehaviour
         {
             for (int i = 0; i < Input.touches.Length; i++)//멀티터치시 거리변경 방지
             {
-                Ray touchRay = Camera.main.ScreenPointToRay(Input.touches[i].position);
                 if (Input.touches[i].phase == TouchPhase.Began)
                 {
                     mousePos = GetComponent<Camera>().ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0.0f));
@@ -105,7 +104,7 @@ public class CameraNav : MonoBehaviour
         // Tweened angles are clamped too, so a scripted pitch outside yMinLimit to yMaxLimit (0 to
         // 85 by default) stops at the limit.
         y = ClampAngle(y, yMinLimit, yMaxLimit);
-        x = ClampAngleX(x, xMinLimit, xMaxLimit);
+        x = ClampAngle(x, xMinLimit, xMaxLimit);
 
         Quaternion rotation = Quaternion.Euler(y, x, 0);
         // The pan offset is rotated with the camera, so panPosX and panPosY shift the view
@@ -167,15 +166,6 @@ public class CameraNav : MonoBehaviour
     /// Wraps by one turn at most, then clamps. For example, 370 becomes 10.
     /// </summary>
     static float ClampAngle(float angle, float min, float max)
-    {
-        if (angle < -360F)
-            angle += 360F;
-        if (angle > 360F)
-            angle -= 360F;
-        return Mathf.Clamp(angle, min, max);
-    }
-
-    static float ClampAngleX(float angle, float min, float max)
     {
         if (angle < -360F)
             angle += 360F;
