@@ -89,7 +89,7 @@ public class GameManager : MonoBehaviour {
 			
 			// A press must last over 0.1 seconds before it counts as a drag, so a short click
 			// stays a tap.
-			if(clicktime > 0.1f && (bool)_pickOBJ)
+			if(clicktime > 0.1f && _pickOBJ)
 			{
 				if(drag == true)
 				{
@@ -141,7 +141,7 @@ public class GameManager : MonoBehaviour {
 		{
 			clicktime = 0;
 			
-			if((bool)_pickOBJ)
+			if(_pickOBJ)
 			{
 				_pickOBJ.GetComponent<Rigidbody>().useGravity = true;
 				drag = false;

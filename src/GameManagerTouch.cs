@@ -117,7 +117,7 @@ public class GameManagerTouch : MonoBehaviour {
 			{
 			clicktime += Time.deltaTime;
 			
-			if(clicktime > 0.1f && (bool)_pickOBJ)
+			if(clicktime > 0.1f && _pickOBJ)
 			{
 				if(drag == true)
 				{
@@ -143,7 +143,7 @@ public class GameManagerTouch : MonoBehaviour {
 		{
 			clicktime = 0;
 			
-			if((bool)_pickOBJ)
+			if(_pickOBJ)
 			{
 				_pickOBJ.GetComponent<Rigidbody>().useGravity = true;
 				_pickOBJ.GetComponent<Rigidbody>().freezeRotation = false;
