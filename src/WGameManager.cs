@@ -137,8 +137,8 @@ public class WGameManager : MonoBehaviour {
     /// </summary>
     void CreateBlock()
     {
-        int random = PlayerPrefs.GetInt("CurBlockNum");
-        pJenga = (GameObject)Instantiate(Resources.Load("JengaBlockSet/JengaBlockSet_" + random.ToString()));
+        int curBlockNum = PlayerPrefs.GetInt("CurBlockNum");
+        pJenga = (GameObject)Instantiate(Resources.Load("JengaBlockSet/JengaBlockSet_" + curBlockNum.ToString()));
         WBlockSet tBlockSet = pJenga.GetComponent<WBlockSet>();
 
         foreach (Transform block in pJenga.transform)
