@@ -126,7 +126,7 @@ public class WCollisionCheck : MonoBehaviour {
 
         yield return new WaitForSeconds(1.0f);
         // A top block that moved more than 0.15 units within one second counts as still settling.
-        float olt = 0.15f;
+        float tolerance = 0.15f;
         // Settling is judged only while all three top blocks exist; otherwise isWaiting keeps its
         // last value.
         if( topBlock[0] != null && topBlock[1] != null && topBlock[2] != null )
@@ -135,7 +135,7 @@ public class WCollisionCheck : MonoBehaviour {
             float m2 = (topBlockPos[1] - topBlock[1].transform.position).magnitude;
             float m3 = (topBlockPos[2] - topBlock[2].transform.position).magnitude;
 
-            if (m1 > olt || m2 > olt || m3 > olt)
+            if (m1 > tolerance || m2 > tolerance || m3 > tolerance)
             {
                 isWaiting = true;
             }
