@@ -138,7 +138,7 @@ public class WBlockDrag : MonoBehaviour
                     }
 
                     // Eases the camera target onto the newly picked block over 0.5 seconds.
-                    LeanTween.move(camTarget, _pickOBJ.transform.position - new Vector3(0, 0, 0), 0.5f).setEase(LeanTweenType.easeInOutSine);
+                    LeanTween.move(camTarget, _pickOBJ.transform.position, 0.5f).setEase(LeanTweenType.easeInOutSine);
                     topPanel.SetMessage("Drag");
                 }
             }
