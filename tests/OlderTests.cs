@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>The older version's jobs J12-J16, played through the host's scenes.</summary>
+/// <summary>The older version's jobs, played through the host's scenes.</summary>
 public class OlderTests : Play
 {
     static Variable Settings => Variable.Instance;
@@ -16,7 +16,7 @@ public class OlderTests : Play
     }
 
     [Fact]
-    public void J12_Theme_lobby_spins_the_theme_then_opens_its_menu()
+    public void Theme_lobby_spins_the_theme_then_opens_its_menu()
     {
         Start("Lobby");
         Do("click Btn_Thema2", "wait 1");
@@ -33,7 +33,7 @@ public class OlderTests : Play
     }
 
     [Fact]
-    public void J13_Tower_setup_floors_materials_players_and_start()
+    public void Tower_setup_floors_materials_players_and_start()
     {
         Start("MainMenu");
         Assert.NotNull(GameObject.Find("Zenga29"));
@@ -63,7 +63,7 @@ public class OlderTests : Play
     }
 
     [Fact]
-    public void J14_Preset_shapes_swap_and_wrap_both_ways_rest_on_the_stand_and_start_stores_the_type()
+    public void Preset_shapes_swap_and_wrap_both_ways_rest_on_the_stand_and_start_stores_the_type()
     {
         Start("MainMenu2");
         Assert.NotNull(GameObject.Find("Type3(Clone)"));
@@ -89,7 +89,7 @@ public class OlderTests : Play
     [InlineData(1, "Scene1")]
     [InlineData(2, "Scene2")]
     [InlineData(3, "Scene3")]
-    public void J15_Loading_opens_the_theme_scene(int thema, string scene)
+    public void Loading_opens_the_theme_scene(int thema, string scene)
     {
         PlayTheme(thema, 1);
         Assert.Contains("Scene: Loading", log);
@@ -97,7 +97,7 @@ public class OlderTests : Play
     }
 
     [Fact]
-    public void J16_Play_turns_timer_settings_panels_regame_and_home()
+    public void Play_turns_timer_settings_panels_regame_and_home()
     {
         PlayTheme(1, 2);
         Assert.Equal("Player1", Label("playerLabel"));

@@ -3,14 +3,14 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The program's jobs J1-J11, played through the host's scenes.</summary>
+/// <summary>The program's jobs, played through the host's scenes.</summary>
 public class ProgramTests : Play
 {
     /// <summary>Picks a block of the top floors and drags it off the tower, sideways and down, so it falls.</summary>
     static void DragOut(string block, int dx = 160) => Do("mouse " + block, "wait 1", "drag " + block + " " + dx + " -130");
 
     [Fact]
-    public void J1_Lobby_mode_theme_sound_and_quit()
+    public void Lobby_mode_theme_sound_and_quit()
     {
         Start("Robby");
         Do("click Btn_1Pvs2P");
@@ -102,7 +102,7 @@ public class ProgramTests : Play
     }
 
     [Fact]
-    public void J2_Block_setup_restores_the_saved_type()
+    public void Block_setup_restores_the_saved_type()
     {
         Start("CreateBlock2");
         Assert.Equal("Basic", Text("ZengaType"));
@@ -118,7 +118,7 @@ public class ProgramTests : Play
     }
 
     [Fact]
-    public void J3_Loading_counts_up_then_opens_Game()
+    public void Loading_counts_up_then_opens_Game()
     {
         Start("Loading");
         var shown = Watch(() => Engine.scene == "Loading" ? Text("LoadingText") : "Game", 0.2f);
@@ -127,7 +127,7 @@ public class ProgramTests : Play
     }
 
     [Fact]
-    public void J4_Two_players_pass_the_turn_and_two_falls_lose_it()
+    public void Two_players_pass_the_turn_and_two_falls_lose_it()
     {
         ToGame("Btn_1Pvs2P");
         DragOut("JengaBlock28");
@@ -177,7 +177,7 @@ public class ProgramTests : Play
     }
 
     [Fact]
-    public void J5_The_computer_searches_a_middle_floor_selects_pushes_and_hands_the_turn_back()
+    public void The_computer_searches_a_middle_floor_selects_pushes_and_hands_the_turn_back()
     {
         ToGame("Btn_1PvsCom");
         DragOut("JengaBlock28");
@@ -192,7 +192,7 @@ public class ProgramTests : Play
     }
 
     [Fact]
-    public void J6_Free_mode_drags_in_three_axes_without_turns()
+    public void Free_mode_drags_in_three_axes_without_turns()
     {
         ToGame("Btn_FreeMode");
         Do("mouse JengaBlock28", "wait 1", "drag JengaBlock28 0 150");
@@ -201,7 +201,7 @@ public class ProgramTests : Play
     }
 
     [Fact]
-    public void J7_Pause_panel_continue_promotion_home_and_exit()
+    public void Pause_panel_continue_promotion_home_and_exit()
     {
         Start("Game");
         Do("key Escape", "wait 0.6");
@@ -221,7 +221,7 @@ public class ProgramTests : Play
     }
 
     [Fact]
-    public void J8_Winner_panel_shows_the_ad_and_the_winner_then_goes_back()
+    public void Winner_panel_shows_the_ad_and_the_winner_then_goes_back()
     {
         Start("Game");
         DragOut("JengaBlock28");
@@ -235,14 +235,14 @@ public class ProgramTests : Play
     }
 
     [Fact]
-    public void J9_Lobby_shows_the_banner()
+    public void Lobby_shows_the_banner()
     {
         Start("Robby");
         Assert.Contains("Ad: banner 360x50 at Bottom (YOUR_AD_UNIT_ID)", log);
     }
 
     [Fact]
-    public void J10_Decorations_move()
+    public void Decorations_move()
     {
         Start("Robby");
         Vector3 yacht = Obj("Yacht").transform.position, cam = Obj("Main Camera").transform.position;
@@ -255,7 +255,7 @@ public class ProgramTests : Play
     }
 
     [Fact]
-    public void J17_One_finger_on_open_space_turns_the_camera_and_a_pinch_zooms_it()
+    public void One_finger_on_open_space_turns_the_camera_and_a_pinch_zooms_it()
     {
         Start("Game");
         var nav = Get<CameraNav>("Main Camera");
@@ -275,7 +275,7 @@ public class ProgramTests : Play
     }
 
     [Fact]
-    public void J11_Number_keys_push_their_blocks()
+    public void Number_keys_push_their_blocks()
     {
         Start("TestShow");
         Do("key Alpha1", "key Alpha0", "wait 1");
