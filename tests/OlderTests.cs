@@ -136,7 +136,7 @@ public class OlderTests : Play
         Do("tap Zenga3");
         Vector3 v = Get<Rigidbody>("Zenga3").velocity;
         Assert.Equal(0, v.x);
-        Assert.InRange(v.z, force * 0.5f * 0.02f - 0.5f, force * 0.5f * 0.02f);
+        Assert.InRange(v.z, force * Settings.TabPower * Time.deltaTime - 0.5f, force * Settings.TabPower * Time.deltaTime);
     }
 
     [Fact]
