@@ -86,7 +86,6 @@ namespace UnityEngine
         public override string name { get => go.name; set => go.name = value; }
         public string tag { get => go.tag; set => go.tag = value; }
         public T GetComponent<T>() where T : class => go.GetComponent<T>();
-        public Rigidbody rigidbody => GetComponent<Rigidbody>();
         public AudioSource audio => GetComponent<AudioSource>();
         internal virtual Component CloneFor(GameObject g) { var c = (Component)MemberwiseClone(); c.go = g; return c; }
     }

@@ -83,7 +83,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point;
-        public float distance;
         public Collider collider;
         public Transform transform => collider.transform;
     }
@@ -118,16 +117,13 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center;
-        public Vector3 size = Vector3.one;
-
         static float At(Vector3 v, int i) => i == 0 ? v.x : i == 1 ? v.y : v.z;
-        Vector3 Half { get { Vector3 h = Vector3.Scale(transform.lossyScale, size) / 2; return new Vector3(Math.Abs(h.x), Math.Abs(h.y), Math.Abs(h.z)); } }
+        Vector3 Half { get { Vector3 h = transform.lossyScale / 2; return new Vector3(Math.Abs(h.x), Math.Abs(h.y), Math.Abs(h.z)); } }
 
         /// <summary>The world-axis box around the collider.</summary>
         internal (Vector3 min, Vector3 max) Bounds()
         {
-            Vector3 h = Half, c = transform.TransformPoint(center);
+            Vector3 h = Half, c = transform.position;
             Quaternion r = transform.rotation;
             Vector3 a = r * new Vector3(h.x, 0, 0), b = r * new Vector3(0, h.y, 0), d = r * new Vector3(0, 0, h.z);
             var e = new Vector3(Math.Abs(a.x) + Math.Abs(b.x) + Math.Abs(d.x), Math.Abs(a.y) + Math.Abs(b.y) + Math.Abs(d.y), Math.Abs(a.z) + Math.Abs(b.z) + Math.Abs(d.z));
@@ -138,7 +134,7 @@ namespace UnityEngine
         internal bool Hit(Ray ray, out float t)
         {
             Quaternion inv = Quaternion.Inverse(transform.rotation);
-            Vector3 o = inv * (ray.origin - transform.TransformPoint(center)), d = inv * ray.direction, h = Half;
+            Vector3 o = inv * (ray.origin - transform.position), d = inv * ray.direction, h = Half;
             float near = float.NegativeInfinity, far = float.PositiveInfinity;
             for (int i = 0; i < 3; i++)
             {
@@ -173,7 +169,7 @@ namespace UnityEngine
         {
             hit = default;
             foreach (var c in Colliders())
-                if (c.Hit(ray, out float t) && t < maxDistance) { maxDistance = t; hit = new RaycastHit { collider = c, distance = t, point = ray.GetPoint(t) }; }
+                if (c.Hit(ray, out float t) && t < maxDistance) { maxDistance = t; hit = new RaycastHit { collider = c, point = ray.GetPoint(t) }; }
             return hit.collider != null;
         }
 
